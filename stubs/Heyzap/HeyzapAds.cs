@@ -11,7 +11,7 @@ namespace Heyzap
 
 		public static void Start(string publisherId, int options)
 		{
-			started = true;
+			started = !string.IsNullOrEmpty(publisherId);
 			Debug.Log("[Heyzap] started " + publisherId);
 		}
 
