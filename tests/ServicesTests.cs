@@ -118,7 +118,7 @@ public class ServicesTests : Harness
 		products.Clear();
 		products.Add(new GoogleProductTemplate { SKU = "coin_pack", Title = "1000 Coins", LocalizedPrice = "$0.99", Description = "A bag of coins" });
 		products.Add(new GoogleProductTemplate { SKU = "cash_pack", Title = "50 Cash", LocalizedPrice = "$1.99", Description = "A stack of cash" });
-		var levels = new LevelManager();
+		LevelManager levels = null;
 		foreach (var (coin, cash, notification, title) in new[] { (1f, 0f, 0f, "1000 Coins"), (0f, 1f, 0f, "50 Cash"), (0f, 0f, 1f, "") })
 		{
 			var level = new GameObject("LevelManager").AddComponent<LevelManager>();
