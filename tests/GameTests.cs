@@ -1,5 +1,6 @@
 // Jobs 1 to 17: the game, played through the example's commands, then the rules they rest on.
 using System.Collections.Generic;
+using System.Linq;
 using SA.Google.Library;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,22 +18,10 @@ public class GameTests : Harness
 		Run("move " + score, "frames 1", "hit Hurdle", "frames 185");
 	}
 
-	static List<float> Laid(string pool, int depth)
-	{
-		var xs = new List<float>();
-		var root = GameObject.Find(pool).transform;
-		for (int g = 0; g < root.childCount; g++)
-		{
-			var t = root.GetChild(g);
-			for (int i = 0; depth == 2 && i < t.childCount; i++)
-				if (t.GetChild(i).gameObject.activeSelf)
-					xs.Add(t.GetChild(i).position.x);
-			if (depth == 1)
-				xs.Add(t.position.x);
-		}
-		xs.Sort();
-		return xs;
-	}
+	// The x of each active child of the named objects, in order.
+	static List<float> Laid(params string[] parents) =>
+		parents.Select(name => GameObject.Find(name).transform).SelectMany(p => Enumerable.Range(0, p.childCount).Select(p.GetChild))
+			.Where(t => t.gameObject.activeSelf).Select(t => t.position.x).OrderBy(x => x).ToList();
 
 	[Fact]
 	public void BootShowsTheSavedMenuAndTheGameStartsWhenTheFadeEnds()
@@ -96,10 +85,10 @@ public class GameTests : Harness
 	public void HurdlesAndBackgroundTilesAreRecycledBehindThePlayer()
 	{
 		StartRun();
-		Assert.Equal(new List<float> { 20, 60, 100, 140 }, Laid("HurdlePool", 2));
+		Assert.Equal(new List<float> { 20, 60, 100, 140 }, Laid("Hurdles0", "Hurdles1"));
 		Run("move 61", "frames 241");
-		Assert.Equal(new List<float> { 60, 100, 140, 180 }, Laid("HurdlePool", 2));
-		Assert.Equal(new List<float> { 60, 80, 100 }, Laid("BackgroundPool", 1));
+		Assert.Equal(new List<float> { 60, 100, 140, 180 }, Laid("Hurdles0", "Hurdles1"));
+		Assert.Equal(new List<float> { 60, 80, 100 }, Laid("BackgroundPool"));
 		Assert.Equal(61 * 0.05f, Get<MeshRenderer>("Circus0").material.mainTextureOffset.x, 3);
 	}
 

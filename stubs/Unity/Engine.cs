@@ -387,13 +387,17 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			values.Clear();
-			Set(null, null);
+			Save();
 		}
 
 		static void Set(string key, object value)
 		{
-			if (key != null)
-				values[key] = value;
+			values[key] = value;
+			Save();
+		}
+
+		static void Save()
+		{
 			if (file != null)
 				File.WriteAllLines(file, values.Select(p => p.Key + (p.Value is int ? "\ti\t" : p.Value is float ? "\tf\t" : "\ts\t") + FormattableString.Invariant($"{p.Value}")));
 		}
