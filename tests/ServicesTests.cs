@@ -16,8 +16,9 @@ public class ServicesTests : Harness
 	public void StartLogsTheSessionAndTakesTheSavedAdIds()
 	{
 		PlayerPrefs.SetString("AdmobBannerID", "saved-banner");
+		PlayerPrefs.SetString("Analytics", "UA-saved");
 		Manager.gameObject.SendMessage("Start");
-		Assert.Contains("[Analytics] session UA-", Output);
+		Assert.Contains("[Analytics] session UA-saved", Output);
 		Assert.Contains("[Analytics] screen Main_Menu", Output);
 		Assert.Equal("saved-banner", Manager.AdmobBannerID);
 		Assert.Equal("Start", Manager.StatusTexts.text);
@@ -163,8 +164,7 @@ public class ServicesTests : Harness
 		economy.LevelXPThreshold = new[] { 0, 100, 200 };
 		economy.popup = new EconomyManager.PopUp { PopUpObject = new GameObject("GameWon"), Coin = Label("Coin"), Cash = Label("Cash"), XP = Label("XP"),
 			Level = Label("Level"), LevelBar = Label("LevelBar"), XPBar = Label("XPBar"), LevelNumber = Label("LevelNumber"), Home = Button("Home"), Replay = Button("Replay") };
-		economy.SetCurrentLevel(1);
-		PlayerPrefs.SetInt("XPLevel", 1);
+		economy.gameObject.SendMessage("Start");
 		return economy;
 	}
 
@@ -186,6 +186,7 @@ public class ServicesTests : Harness
 	public void EconomyManagerPaysFullCashOnceAndLevelsUpByXP()
 	{
 		var economy = Economy();
+		economy.OnButtonKill(1);
 		Assert.Equal(400, economy.CashforThisLevel(1));
 		Assert.Equal(100, economy.CashforThisLevel(1));
 		economy.PostXP(90);
@@ -193,6 +194,8 @@ public class ServicesTests : Harness
 		economy.PostXP(20);
 		Assert.Equal(2, economy.GetCurrentXPLevel());
 		Assert.Equal(10, PlayerPrefs.GetInt("XP"));
+		economy.gameObject.SendMessage("Start");
+		Assert.Equal(2, economy.GetCurrentXPLevel());
 	}
 }
 
