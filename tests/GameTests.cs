@@ -1,4 +1,4 @@
-// Jobs 1 to 17: the game, played through the example's commands, then the rules they rest on.
+// The game, played through the example's commands, then the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using SA.Google.Library;

@@ -1,4 +1,4 @@
-// Jobs 18 to 28: the services kit, through the Services and Gameplay scenes and the kit's public calls.
+// The services kit, through the Services and Gameplay scenes and the kit's public calls.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
